@@ -1,5 +1,4 @@
 using System;
-using DRADEVIO.OpenApiSDK;
 using DRADEVIO.OpenApiSDK.Inner.Base;
 using DRADEVIO.OpenApiSDK.Inner.Impl;
 
@@ -11,7 +10,7 @@ namespace DRADEVIO.OpenApiSDK.Example
         public static void Main(string[] args)
         {
             SdkSoapBase.connectionInfo.Connect(new object(), args[0], 3, 0);
-            SoapCustom custom = new SoapCustom();
+            new SoapCustom();
 
             cOpenAPICustomMessageIPData ipData = new cOpenAPICustomMessageIPData();
             ipData.Message = args[1];

@@ -26,8 +26,9 @@ namespace DRADEVIO.OpenApiSDK.Stubs
                     HttpListenerContext context = listener.GetContext();
                     XmlDocument request = new XmlDocument();
                     request.Load(context.Request.InputStream);
-                    XmlNode operation = request.GetElementsByTagName("Body", "http://schemas.xmlsoap.org/soap/envelope/")[0].FirstChild;
-                    string answer = "<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><" + operation.Name + "Response><OutputCustomData>"
+                    string soap = "http://schemas.xmlsoap.org/soap/envelope/";
+                    XmlNode operation = request.GetElementsByTagName("Body", soap)[0].FirstChild;
+                    string answer = "<s:Envelope xmlns:s=\"" + soap + "\"><s:Body><" + operation.Name + "Response><OutputCustomData>"
                         + operation.InnerXml + "</OutputCustomData></" + operation.Name + "Response></s:Body></s:Envelope>";
                     byte[] bytes = Encoding.UTF8.GetBytes(answer);
                     context.Response.ContentType = "text/xml; charset=utf-8";
