@@ -174,14 +174,14 @@ m_ConnectedVersion = version;
                     throw new SoapException(SoapException.ErrorCode.FORMAT_ERROR);
                 }
 
-                XmlNodeList xmlNodeList_0 = xmlDoc.DocumentElement.GetElementsByTagName("*");
-                if (xmlNodeList_0.Count == 0)
+                XmlNodeList xmlNodeList = xmlDoc.DocumentElement.GetElementsByTagName("*");
+                if (xmlNodeList.Count == 0)
                 {
                     throw new SoapException(SoapException.ErrorCode.FORMAT_ERROR);
                 }
 
                 string name_buf = "";
-                foreach (XmlNode xmlNodeTmp in xmlNodeList_0)
+                foreach (XmlNode xmlNodeTmp in xmlNodeList)
                 {
                     name_buf += xmlNodeTmp.Name;
                 }
