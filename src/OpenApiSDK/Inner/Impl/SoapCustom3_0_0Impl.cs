@@ -148,8 +148,7 @@ m_ConnectedVersion = version;
                     m_debugLog.OutputFormattedDebugString("    [ERR_PARA]DoCustom    Message");
                     throw new SoapException(SoapException.ErrorCode.ERR_PARA);
                 }
-                string strMessage_No = strMessage.Remove(0, 8);
-                int iMessage_No = Convert.ToInt32(strMessage_No);
+                int iMessage_No = Convert.ToInt32(strMessage.Remove(0, 8));
                 if (iMessage_No < 1 || iMessage_No > 10)
                 {
                     m_debugLog.OutputFormattedDebugString("    [ERR_PARA]DoCustom    Message");
@@ -166,8 +165,7 @@ m_ConnectedVersion = version;
                 }
                 try
                 {
-                    string xmlDataStr = "<root>" + objInputCustomData + "</root>";
-                    xmlDoc.LoadXml(xmlDataStr);
+                    xmlDoc.LoadXml("<root>" + objInputCustomData + "</root>");
                 }
                 catch (Exception)
                 {
